@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class IntroBusRot : MonoBehaviour {
+	//true while the player is picking a hat
+	public bool hatSwitch;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class cam : MonoBehaviour {
+	//stops following the bus
+	public bool stationary;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class mdrive1 : MonoBehaviour {
+	//the bus's camera
+	public GameObject mCam;
+}
