@@ -82,6 +82,7 @@ public class multimenu : MonoBehaviour {
 					submenus[currentPlayerRegistering].enabled = true;
 					submenus[currentPlayerRegistering].controllertype = num;
 					submenus[currentPlayerRegistering].playerNumber = currentPlayerRegistering;
+					submenus[currentPlayerRegistering].SetUp();
 					//tell the control system
 					controllerSystem.SetPlayerConfig(currentPlayerRegistering + 1, num);
 					//another one finished

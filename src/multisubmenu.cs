@@ -68,7 +68,7 @@ public class multisubmenu : MonoBehaviour {
         confirmed = true;
         busSpawnPoint.SetPlayerConfig(playerNumber + 1, busSelection);
         bSelected = busSelection;
-        m2.Select();
+        if (m2) m2.Select();
 
     }
     /// <summary>
@@ -80,6 +80,6 @@ public class multisubmenu : MonoBehaviour {
         tm.transform.GetChild(0).gameObject.SetActive(true);
         tm.text = "Press       or   !";
 
-        m2.Deregister(playerNumber);
+        if (m2) m2.Deregister(playerNumber);
     }
 }
