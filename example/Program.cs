@@ -27,7 +27,7 @@ for (string line; (line = Console.ReadLine()) != null;) {
 		var output = new StringWriter();
 		Console.SetOut(output);
 		Input.Hold(words.Where(w => !w.StartsWith("fall")));
-		foreach (var w in words.Where(w => w.StartsWith("fall"))) Fall(w["fall".Length..]);
+		foreach (var w in words.Where(w => w.StartsWith("fall"))) Scenes.Fall(w["fall".Length..]);
 		PlayerLoop.Frame();
 		frame++;
 		var now = Visible();
@@ -62,11 +62,4 @@ void Show() {
 	foreach (var s in shown.Values) Console.WriteLine("  " + s);
 	foreach (var back in PlayerLoop.Objects.Select(g => g.GetComponent<multiback>()).Where(b => b))
 		Console.WriteLine("  background offset " + back.mat.mainTextureOffset);
-}
-
-// Player n's bus drops into the lose box: the trigger report of the physics.
-void Fall(string n) {
-	var bus = GameObject.Find("bus" + n);
-	if (bus) GameObject.Find("losebox").SendMessage("OnTriggerEnter", bus.GetComponent<Collider>());
-	else Console.WriteLine("no bus " + n);
 }

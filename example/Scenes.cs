@@ -49,6 +49,13 @@ public static class Scenes {
 		}
 	}
 
+	// Player n's bus drops into the lose box: the trigger report of the physics.
+	public static void Fall(string n) {
+		var bus = GameObject.Find("bus" + n);
+		if (bus) GameObject.Find("losebox").SendMessage("OnTriggerEnter", bus.GetComponent<Collider>());
+		else System.Console.WriteLine("no bus " + n);
+	}
+
 	// The bus models and the confetti that the selectors load; anything else is a blank placeholder.
 	static void Assets() {
 		for (int i = 0; i < 12; i++) {
