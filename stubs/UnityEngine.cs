@@ -79,7 +79,7 @@ public class GameObject : Object {
 		copy.transform.localPosition = transform.localPosition;
 		copy.transform.rotation = transform.rotation;
 		foreach (var c in components.Where(c => c is not Transform)) {
-			var k = (Component)c.Copy();
+			var k = c.Copy();
 			k.gameObject = copy;
 			copy.components.Add(k);
 		}
@@ -103,7 +103,7 @@ public class Component : Object {
 	public T GetComponent<T>() => gameObject.GetComponent<T>();
 	public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
 
-	internal Object Copy() {
+	internal Component Copy() {
 		var k = (Component)MemberwiseClone();
 		if (k is MonoBehaviour m) m.awoken = m.live = m.started = false;
 		return k;
