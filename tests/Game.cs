@@ -28,7 +28,8 @@ static class Game {
 		}
 	}
 
-	public static multisubmenu[] Slots => GameObject.Find("lobby").GetComponent<multimenu2>().submenus;
+	public static multimenu2 Lobby => GameObject.Find("lobby").GetComponent<multimenu2>();
+	public static multisubmenu[] Slots => Lobby.submenus;
 
 	// Where each shown object of that name is.
 	public static string[] Places(string name) =>

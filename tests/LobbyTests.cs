@@ -148,11 +148,10 @@ public class LobbyTests {
 	public void BIsHeldOnlyOnPadsThatHaveNotJoined() {
 		Game.Load(Scenes.Lobby);
 		Game.Play("pad2.A", 17);
-		var lobby = GameObject.Find("lobby").GetComponent<multimenu2>();
 		Input.Hold(new[] { "pad2.B" });
-		Assert.False(lobby.isBHeld());
+		Assert.False(Game.Lobby.isBHeld());
 		Input.Hold(new[] { "pad2.B", "pad4.B" });
-		Assert.True(lobby.isBHeld());
+		Assert.True(Game.Lobby.isBHeld());
 	}
 
 	[Fact]
