@@ -15,7 +15,7 @@ public class multiback : MonoBehaviour {
 			// Uses fixedDeltaTime because it steps once per fixed update. At 0.02 each step adds
 			// about 0.00029, and % 1 wraps the offset.
 			v.x = (v.x + Time.fixedDeltaTime/70) % 1;
-			v.y = (v.x + Time.fixedDeltaTime/70) % 1;
+			v.y = (v.y + Time.fixedDeltaTime/70) % 1;
 			mat.mainTextureOffset = v;
 			yield return new WaitForFixedUpdate();
 		}

@@ -74,7 +74,7 @@ public class multimenu : MonoBehaviour {
 			while(qControls.Count > 0){
 				int num = (int)qControls.Dequeue();
 				//if it wasnt already enqueued
-				if(!controlsused[num]){
+				if(!controlsused[num] && currentPlayerRegistering < 4){
 					//register this controller config
 					controlsused[num] = true;
 					// Players take submenu slots in join order. The submenu index is 0-based,

@@ -73,7 +73,7 @@ public class multimenu2 : MonoBehaviour {
                     while (switchn < 4 && submenus[switchn].enabled) {
                         switchn++;
                     }
-                    if (!controlsused[n]) {
+                    if (!controlsused[n] && switchn < 4) {
                         controlsused[n] = true;
 
                         submenus[switchn].enabled = true;

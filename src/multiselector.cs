@@ -90,15 +90,16 @@ public class multiselector : MonoBehaviour {
             tm.text = I2.Loc.LocalizationManager.GetTermTranslation("PICK-A-HAT");
             bussounds.main.PlaySound("horn" + Random.Range(1, 3));
             choseBus = true;
-            // The last entry is replaced with a bus from 0 to 10 and its model reloaded.
+            // The last entry is replaced with an unlocked bus from 0 to 10 and its model reloaded.
             if (currentBus == 11) {
+                currentBus = Random.Range(0, 11);
                 for (int i = Random.Range(1,11); i > 0; i--) {
                     do {
                         currentBus++;
                         currentBus %= 11;
                     } while (!ContentLocking.BussesUnlocked[currentBus]);
                 }
-                currentBus = Random.Range(0, 11);
+                globalChange = currentBus;
                 ReplaceBus();
                 ChangeBusName();
             }
@@ -255,15 +256,18 @@ public class multiselector : MonoBehaviour {
     }
 
     /// <summary>
-    /// Every selector follows the shared counter. It wraps into 0..11, so -1 becomes 11.
+    /// Every selector follows the shared counter. It wraps into 0..11 and skips locked buses, so
+    /// from 0 a step back gives 11.
     /// </summary>
     void SingleBusChange(float x) {
         if (x > .1) {
             if (!rpressed) {
                 bussounds.main.PlaySound("horn" + Random.Range(1, 3));
 
-                globalChange++;
-
+                do {
+                    globalChange++;
+                    globalChange %= NumBusses;
+                } while (!ContentLocking.BussesUnlocked[globalChange]);
 
                 rpressed = true;
             }
@@ -273,7 +277,10 @@ public class multiselector : MonoBehaviour {
         if (x < -.1) {
             if (!lpressed) {
                 bussounds.main.PlaySound("horn" + Random.Range(1, 3));
-                globalChange--;
+                do {
+                    globalChange += NumBusses - 1;
+                    globalChange %= NumBusses;
+                } while (!ContentLocking.BussesUnlocked[globalChange]);
 
 
 

@@ -25,6 +25,8 @@ public class LobbyTests {
 		Game.Play("pad4.A");
 		Assert.Equal("Controller 4", Game.Slots[1].tm.text);
 		Assert.Equal(5, controllerSystem.Player2Config);
+		Game.Play("pad2.A pad3.A");
+		Assert.Equal("Controller 2", Game.Slots[3].tm.text);
 	}
 
 	[Fact]
@@ -52,37 +54,46 @@ public class LobbyTests {
 	public void SingleBusSelectorsFollowOneBusAndEveryPlayerGetsIt() {
 		Game.Load(Scenes.Lobby);
 		multimenu2.SingleBus = true;
+		ContentLocking.BussesUnlocked[0] = false;
 		Game.Play("UpArrow W", 17);
 		Game.Play("A");
 		Game.Play();
 		Assert.Equal(new[] { "Question", "Question" }, Game.Slots.Take(2).Select(s => s.selector.busname.text));
 		Game.Play("RightArrow");
 		Game.Play();
-		Assert.Equal(new[] { "Mr. Bus", "Mr. Bus" }, Game.Slots.Take(2).Select(s => s.selector.busname.text));
-		Game.Play("D");
-		Game.Play("UpArrow W");
+		Assert.Equal(new[] { "Sir Bus", "Sir Bus" }, Game.Slots.Take(2).Select(s => s.selector.busname.text));
+		Game.Play("LeftArrow");
+		Game.Play();
+		Game.Play("UpArrow");
 		Game.Play();
 		Game.Play("UpArrow W");
+		Game.Play();
+		Game.Play("W");
 		Assert.Equal("MapSelect", Application.levelToLoad);
-		Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { busSpawnPoint.Player1BusSelection, busSpawnPoint.Player2BusSelection, busSpawnPoint.Player3BusSelection, busSpawnPoint.Player4BusSelection });
+		int bus = busSpawnPoint.Player1BusSelection;
+		Assert.InRange(bus, 1, 10);
+		Assert.Equal(new[] { bus, bus, bus, bus }, new[] { busSpawnPoint.Player1BusSelection, busSpawnPoint.Player2BusSelection, busSpawnPoint.Player3BusSelection, busSpawnPoint.Player4BusSelection });
 	}
 
 	[Fact]
 	public void PickingQuestionGivesARealBusAndNoHatsConfirmsAtOnce() {
 		Game.Load(Scenes.Lobby);
+		Array.Fill(ContentLocking.BussesUnlocked, false);
+		ContentLocking.BussesUnlocked[4] = ContentLocking.BussesUnlocked[11] = true;
 		Game.Play("UpArrow W", 17);
-		Game.Play("LeftArrow");
+		Game.Play("LeftArrow A");
 		Game.Play();
 		Game.Play("UpArrow");
 		var selector = Game.Slots[0].selector;
 		Assert.Equal("PICK-A-HAT", selector.tm.text);
-		Assert.InRange(selector.currentBus, 0, 10);
-		Assert.Equal(multiselector.busNames[selector.currentBus], selector.busname.text);
+		Assert.Equal(4, selector.currentBus);
+		Assert.Equal("Barrel Bus", selector.busname.text);
 		Assert.False(Game.Slots[0].confirmed);
 		Array.Fill(HatSettings.hats, false);
 		Game.Play("W");
 		Assert.Equal("SELECTED", Game.Slots[1].selector.tm.text);
 		Assert.True(Game.Slots[1].confirmed);
+		Assert.Equal(4, Game.Slots[1].bSelected);
 	}
 
 	[Fact]
@@ -162,7 +173,7 @@ public class LobbyTests {
 		multimenu.GameType = 1;
 		multimenu.SingleBus = true;
 		Game.Play("UpArrow");
-		Game.Play("W");
+		Game.Play("W pad1.A pad2.A pad3.A");
 		Game.Play("RightArrow");
 		Game.Play("UpArrow");
 		Game.Play();
