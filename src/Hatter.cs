@@ -8,7 +8,7 @@ public class Hatter : MonoBehaviour {
 		if(hat != null){
 			Destroy(hat);
 		}
-		hat = Instantiate(Resources.Load<GameObject>("Hats/" + n)) as GameObject;
+		hat = Instantiate(Resources.Load<GameObject>("Hats/" + n));
 		hat.transform.parent = transform;
 		hat.transform.localPosition = Vector3.zero;
 	}

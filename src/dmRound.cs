@@ -38,7 +38,7 @@ public class dmRound : MonoBehaviour {
 		else{
 			// X offsets scale with the aspect ratio so the four score blocks stay near the screen
 			// corners, e.g. 16:9 gives about ±16.4.
-			float ratio = (float)Screen.width / (float)Screen.height;
+			float ratio = (float)Screen.width / Screen.height;
 			SpawnTokens(scores[0], new Vector2(ratio*-9.25f,18.5f));
 			SpawnPressIcon(busSpawnPoint.Player1BusSelection, controllerSystem.Player1Config, new Vector2(ratio*-9.25f,16));
 			SpawnTokens(scores[1], new Vector2(ratio*9.25f,18.5f));
@@ -64,7 +64,7 @@ public class dmRound : MonoBehaviour {
 		for (int i = 0; i < n; i++) {
 
 			//create a token, parent to the ui canvat, and offset it
-			GameObject newToken = (GameObject)GameObject.Instantiate(token);
+			GameObject newToken = GameObject.Instantiate(token);
 			newToken.transform.parent = token.transform.parent;
 			// Tokens are 2.5 apart and centred on pos, e.g. n=3 gives offset 5 and x at pos.x-2.5,
 			// pos.x, pos.x+2.5.
@@ -91,7 +91,7 @@ public class dmRound : MonoBehaviour {
 				thing = abutt;
 			}
 			//instantiate it alright
-			GameObject newIcon = (GameObject)GameObject.Instantiate(thing);
+			GameObject newIcon = GameObject.Instantiate(thing);
 			// New icons share the token's parent and z so they land on the same canvas layer.
 			newIcon.transform.parent = token.transform.parent;
 			newIcon.transform.localPosition = new Vector3(pos.x, pos.y, token.transform.localPosition.z);

@@ -125,7 +125,7 @@ public class multiselector : MonoBehaviour {
             }
 
             // Confetti resources are one-based: bus 0 loads p1.
-            particleback = Instantiate(Resources.Load<GameObject>("Sprites/Confetti/p" + (currentBus+1))) as GameObject;
+            particleback = Instantiate(Resources.Load<GameObject>("Sprites/Confetti/p" + (currentBus+1)));
             particleback.transform.parent = transform;
             spinSpot.GetComponent<IntroBusRot>().hatSwitch = false;
             particleback.transform.localPosition = new Vector3(0, -53, 142);
@@ -347,7 +347,7 @@ public class multiselector : MonoBehaviour {
         if (spinSpot.transform.childCount > 0) {
             Destroy(spinSpot.transform.GetChild(0).gameObject);
         }
-        GameObject bussy = Instantiate(Resources.Load<GameObject>("Multiselect/" + currentBus)) as GameObject;
+        GameObject bussy = Instantiate(Resources.Load<GameObject>("Multiselect/" + currentBus));
         hatter = bussy.GetComponentInChildren<Hatter>();
         spinSpot.transform.rotation = Quaternion.identity;
         hatter.WearHat(HatSettings.MultiHats[controlN]);
