@@ -124,15 +124,15 @@ public class dmRound : MonoBehaviour {
 		int num = 0;
 		// Holds the 1-based number of the last player found still in, which is the winner once
 		// everyone else has lost.
-		int not = 0;
+		int notPlayer = 0;
 		// Only the active player slots are counted, so stale flags beyond NumPlayers are ignored.
 		for (int i = 0; i < controllerSystem.NumPlayers; i++) {
 			//a player lost
 			if (PlayerLost [i]) {
 				num++;
 			} else {
-				//not_player holds the player that hasnt lost yet
-				not = i + 1;
+				//notPlayer holds the player that hasnt lost yet
+				notPlayer = i + 1;
 			}
 		}
 
@@ -141,24 +141,24 @@ public class dmRound : MonoBehaviour {
 			//trigger win
 			winnerz.enabled = true;
 			winnerz.transform.GetChild (0).GetComponent<TextMesh> ().text
-			= I2.Loc.LocalizationManager.GetTermTranslation ("PLAYER " + not + " WON");
+			= I2.Loc.LocalizationManager.GetTermTranslation ("PLAYER " + notPlayer + " WON");
 			//give points + display
 
 			//if we haven't yet done this lol
 			if(!pointawarded){
 				//add a point idk
-				scores[not-1]++;
+				scores[notPlayer-1]++;
 				// Guards against a second point for the same round if Lose is called again on this
 				// instance.
 				pointawarded = true;
 
 				//if after this round someone won
-				if(scores[not-1] >= 3){
+				if(scores[notPlayer-1] >= 3){
 					// Winner is 1-based, matching the player numbers used for the win text.
-					results.winner = not;
+					results.winner = notPlayer;
 
 					//get the types
-					switch(not){
+					switch(notPlayer){
 					case 1:
 						results.wintype = busSpawnPoint.Player1BusSelection;
 						break;

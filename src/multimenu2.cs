@@ -67,27 +67,27 @@ public class multimenu2 : MonoBehaviour {
                 while (qControls.Count > 0) {
                     int n = qControls.Dequeue();
                     Debug.Log(n + " DDD ");
-                    int switchn = 0;
+                    int slot = 0;
                     // A player takes the lowest free slot, so after someone leaves, a new player
                     // can fill a gap, e.g. slots 0 and 2 in use gives slot 1.
-                    while (switchn < 4 && submenus[switchn].enabled) {
-                        switchn++;
+                    while (slot < 4 && submenus[slot].enabled) {
+                        slot++;
                     }
-                    if (!controlsused[n] && switchn < 4) {
+                    if (!controlsused[n] && slot < 4) {
                         controlsused[n] = true;
 
-                        submenus[switchn].enabled = true;
-                        submenus[switchn].m2 = this;
-                        submenus[switchn].controllertype = n;
-                        submenus[switchn].playerNumber = switchn;
-                        submenus[switchn].SetUp();
+                        submenus[slot].enabled = true;
+                        submenus[slot].m2 = this;
+                        submenus[slot].controllertype = n;
+                        submenus[slot].playerNumber = slot;
+                        submenus[slot].SetUp();
 
                         // Player numbers passed on are one-based: slot 0 becomes player 1.
-                        controllerSystem.SetPlayerConfig(switchn + 1, n);
+                        controllerSystem.SetPlayerConfig(slot + 1, n);
                         currentPlayerRegistering++;
                         // This holds the zero-based slot. Select overwrites it with the real
                         // player count before the level loads.
-                        controllerSystem.NumPlayers = switchn;
+                        controllerSystem.NumPlayers = slot;
 
                         bussounds.main.PlaySound("horn" + Random.Range(1, 3));
                     }

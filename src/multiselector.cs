@@ -78,8 +78,7 @@ public class multiselector : MonoBehaviour {
         } else {
             h = GamePad.GetState(pIn).ThumbSticks.Left.X;
         }
-        bool sel = false;
-        sel = SelInput();
+        bool sel = SelInput();
 
         if (!releaseinit && !sel) {
             releaseinit = true;
@@ -131,8 +130,8 @@ public class multiselector : MonoBehaviour {
             particleback.transform.localPosition = new Vector3(0, -53, 142);
         }
         if (!selected) {
-            if (particleback != null) {         //PARTICLE
-                particleback.SetActive(false);  //PARTICLE
+            if (particleback != null) {
+                particleback.SetActive(false);
             }
             float vl = h;
 
